@@ -7,9 +7,7 @@ using UnityEngine.Events;
 using UnityEngine.UI;
 using Microsoft.MixedReality.Toolkit.Utilities;
 using Microsoft.MixedReality.Toolkit.UI;
-using UnityEngine.TextCore;
 using DG.Tweening;
-using UnityEngine.Serialization;
 //样式文件的自动生成//
 [RequireComponent(typeof(BaseWindowGenerateScripts))]
 

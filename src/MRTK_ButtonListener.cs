@@ -3,7 +3,7 @@ using UnityEngine.Events;
 
 public class MRTKButtonListener
 {
-    public static void AddListener(Interactable interactable, PressableButtonHoloLens2 pressableButtonHoloLens2 ,UnityAction OnEnter, UnityAction OnExit,UnityAction OnPressed, UnityAction OnRelease)
+    public static void AddListener(Interactable interactable, PressableButtonHoloLens2 pressableButtonHoloLens2 ,UnityAction OnEnter, UnityAction OnExit,UnityAction OnPressed = null, UnityAction OnRelease = null)
     {
         bool tag = false;
         if (interactable.gameObject.activeSelf == false)
@@ -57,7 +57,7 @@ public class MRTKButtonListener
         }
     }
 
-    public static void RemoveListener(Interactable interactable, PressableButtonHoloLens2 pressableButtonHoloLens2, UnityAction OnEnter,UnityAction OnExit,UnityAction OnPressed, UnityAction OnRelease)
+    public static void RemoveListener(Interactable interactable, PressableButtonHoloLens2 pressableButtonHoloLens2, UnityAction OnEnter,UnityAction OnExit,UnityAction OnPressed = null, UnityAction OnRelease = null)
     {
         bool tag = false;
         if (interactable.gameObject.activeSelf == false)

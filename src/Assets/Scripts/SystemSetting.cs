@@ -1,19 +1,11 @@
 using Cysharp.Threading.Tasks;
-using DltFramework;
-using DltFramework.Internal;
+using VallezaFramework;
 using System;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
 using TMPro;
 using Microsoft.MixedReality.Toolkit.UI;
-using UnityEngine.Video;
-using MoleMole;
-using ABTest.AndroidDemo;
-using ABTest;
-using Microsoft.MixedReality.Toolkit.Experimental.UI;
-using Button = Microsoft.MixedReality.Toolkit.UI.Button;
-using Microsoft.MixedReality.Toolkit;
 using Microsoft.MixedReality.Toolkit.Utilities;
 [RequireComponent(typeof(BaseWindowGenerateScripts))]
 public class SystemSetting : BaseWindow
@@ -183,7 +175,7 @@ public class SystemSetting : BaseWindow
     public override void OnViewHide()
     {
         base.OnViewHide();
-        DisPlayObj(_leftArrowInteractable, _rightArrowInteractable.gameObject);
+        DisPlayObj(true, _leftArrowInteractable.gameObject, _rightArrowInteractable.gameObject);
         MRTKButtonListener.RemoveListener(_leftArrowInteractable, _leftArrowPressableButtonHoloLens2, OnLeftArrowEnter, OnLeftArrowExit, OnLeftArrowPressed, OnLeftArrowRelease);
         MRTKButtonListener.RemoveListener(_rightArrowInteractable, _rightArrowPressableButtonHoloLens2, OnRightArrowEnter, OnRightArrowExit, OnRightArrowPressed, OnRightArrowRelease);
         MRTKButtonListener.RemoveListener(_returnInteractable, _returnPressableButtonHoloLens2, OnReturnEnter, OnReturnExit, OnReturnPressed, OnReturnRelease);

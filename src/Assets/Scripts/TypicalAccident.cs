@@ -1,19 +1,11 @@
 using Cysharp.Threading.Tasks;
-using DltFramework;
-using DltFramework.Internal;
+using VallezaFramework;
 using System;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
 using TMPro;
 using Microsoft.MixedReality.Toolkit.UI;
-using UnityEngine.Video;
-using MoleMole;
-using ABTest.AndroidDemo;
-using ABTest;
-using Microsoft.MixedReality.Toolkit.Experimental.UI;
-using Button = Microsoft.MixedReality.Toolkit.UI.Button;
-using Microsoft.MixedReality.Toolkit;
 using Microsoft.MixedReality.Toolkit.Utilities;
 [RequireComponent(typeof(BaseWindowGenerateScripts))]
 

@@ -1,6 +1,5 @@
 using Microsoft.MixedReality.Toolkit.UI;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using VallezaFramework;
 using UnityEngine.Events;

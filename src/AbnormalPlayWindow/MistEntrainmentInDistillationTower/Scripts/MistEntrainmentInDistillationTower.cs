@@ -1,7 +1,6 @@
 using System;
 using Microsoft.MixedReality.Toolkit.UI;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using VallezaFramework;
 using UnityEngine.Events;

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Text;
 using System.Text.RegularExpressions;
 using Cysharp.Threading.Tasks;
-using DltFramework;
+using VallezaFramework;
 using UnityEngine;
 using UnityEngine.Networking;
 

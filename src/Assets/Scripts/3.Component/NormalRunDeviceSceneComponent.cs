@@ -4,7 +4,6 @@ using VallezaFramework;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.Events;
-using AudioSettings = VallezaFramework.AudioSettings;
 
 public class NormalRunDeviceSceneComponent : SceneComponent
 {

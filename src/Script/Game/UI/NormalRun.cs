@@ -1,7 +1,6 @@
 using Cysharp.Threading.Tasks;
 using VallezaFramework;
 using Microsoft.MixedReality.Toolkit.UI;
-using StarterAssets;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;

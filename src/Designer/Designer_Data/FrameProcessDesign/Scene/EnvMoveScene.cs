@@ -1,5 +1,5 @@
 using UnityEngine;
-using DltFramework;
+using VallezaFramework;
 using TMPro;
 using System;
 using Microsoft.MixedReality.Toolkit.UI;

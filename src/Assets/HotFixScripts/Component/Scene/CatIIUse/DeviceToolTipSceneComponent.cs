@@ -1,9 +1,7 @@
 using System.Collections.Generic;
-using DltFramework;
-using Microsoft.MixedReality.Toolkit.Input;
+using VallezaFramework;
 using Microsoft.MixedReality.Toolkit.UI;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.Events;
 
 public class DeviceToolTipSceneComponent : SceneComponent

@@ -1,0 +1,9 @@
+/// <summary>
+/// 旋转轴
+/// </summary>
+public enum Axi
+{
+    X,
+    Y,
+    Z
+}
