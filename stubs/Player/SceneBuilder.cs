@@ -417,7 +417,8 @@ namespace Player
 
         private static TypicalAccidentData LiquidFloodingData()
         {
-            return Accident("LiquidFlooding", L("kuangjia"), L("tb_1", "tb_2"), L("yf_tx"), L("nbjg_1"), Gate("fm_4", 0, 0, 90));
+            return Accident("LiquidFlooding", L("kuangjia"), L("tb_1", "tb_2"), L("yf_tx"), L("nbjg_1"), Gate("fm_4", 0, 0, 90),
+                Gate("jlsx_kg42_2", 0, 0, 0));
         }
 
         private static TypicalAccidentData NegativePressureData()

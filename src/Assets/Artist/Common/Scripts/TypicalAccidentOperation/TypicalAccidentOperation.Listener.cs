@@ -25,6 +25,12 @@ public class TypicalAccidentOperationSceneComponent : SceneComponent
 
     public override void StartComponent()
     {
+        shui1Origin = GetEntity<MeshRenderer>("ww1  (15)").material;
+        shui1Final = GetEntity<MeshRenderer>("shui2Final").materials[0];
+        shui2Origin = GetEntity<MeshRenderer>("zz1  (25)").material;
+        shui2Final = GetEntity<MeshRenderer>("shui2Final").materials[1];
+        tx2Origin = GetEntity<Transform>("tx2").GetChild(0).GetChild(0).GetComponent<MeshRenderer>().material;
+        tx2Final = GetEntity<MeshRenderer>("shui2Final").materials[2];
     }
 
     public override void EndComponent()
@@ -513,7 +519,7 @@ public class TypicalAccidentOperationSceneComponent : SceneComponent
         });
         AddTask("异常1特效2", 3, 1, null, null, () =>
         {
-            DisplayEntity(false, "tx12");
+            DisplayEntity("Accident1", false, "tx12");
             DisplayEntity("Accident1", true, new string[] { "tx11" });
         });
     }
@@ -563,13 +569,6 @@ public class TypicalAccidentOperationSceneComponent : SceneComponent
         currentOperationEntity.Clear();
         currentOperationEntity.Add("jlsx_kg55_2");
         InKindHideMesh();
-
-        shui1Origin = GetEntity<MeshRenderer>("ww1  (15)").material;
-        shui1Final = GetEntity<MeshRenderer>("shui2Final").materials[0];
-        shui2Origin = GetEntity<MeshRenderer>("zz1  (25)").material;
-        shui2Final = GetEntity<MeshRenderer>("shui2Final").materials[1];
-        tx2Origin = GetEntity<Transform>("tx2").GetChild(0).GetChild(0).GetComponent<MeshRenderer>().material;
-        tx2Final = GetEntity<MeshRenderer>("shui2Final").materials[2];
     }
 
     private void Accident2ButtonRemove()
@@ -694,7 +693,7 @@ public class TypicalAccidentOperationSceneComponent : SceneComponent
         AddTask("异常2特效1", 3, 1, null, null, () =>
         {
             DisplayEntity("异常2", true, new string[] { "tx11" });
-            DisplayEntity(false,"tx13");
+            DisplayEntity("异常2", false, "tx13");
         });
     }
     [AddListenerEvent]
@@ -804,7 +803,7 @@ public class TypicalAccidentOperationSceneComponent : SceneComponent
 
         AddTask("异常3特效", 3, 1, null, null, () =>
         {
-            DisplayEntity(false, "tx13 (1)");
+            DisplayEntity("Accident3", false, "tx13 (1)");
             DisplayEntity("Accident3", true, new string[] { "tx11" });
         });
     }
@@ -904,7 +903,7 @@ public class TypicalAccidentOperationSceneComponent : SceneComponent
 
         AddTask("异常4特效", 3, 1, null, null, () =>
         {
-            DisplayEntity(false, "tx14");
+            DisplayEntity("Accident4", false, "tx14");
             DisplayEntity("Accident4", true, new string[] { "tx11" });
         });
     }
