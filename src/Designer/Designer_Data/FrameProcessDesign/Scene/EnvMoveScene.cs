@@ -717,7 +717,7 @@ public class EnvMoveSceneComponent : SceneComponent
 
     void ChangeEnvPos(bool isOffset = true)
     {
-        if (isOffset)
+        if (isOffset && ListenerFrameComponent.Instance.modelSelect.GetOperationModel() == OperationModel.InKind)
         {
             env.position = new Vector3(envMoveData.posx / 10000f,
                 envMoveData.posy / 10000f, envMoveData.posz / 10000f)
