@@ -579,6 +579,8 @@ public class DeviceOperation : BaseWindow
         isDeviceTransparent = false;
         DisPlayObj<MaskableGraphic>(true, this._showFrameSelect, this._hideFrameUnSelect);
         DisPlayObj<MaskableGraphic>(false, this._hideFrameSelect, this._showFrameUnSelect);
+        DisPlayObj<MaskableGraphic>(true, this._showFrameSelect2, this._hideFrameUnSelect2);
+        DisPlayObj<MaskableGraphic>(false, this._hideFrameSelect2, this._showFrameUnSelect2);
         DisPlayObj<MaskableGraphic>(true, this._showDeviceSelect, this._deviceTransparentUnSelect);
         DisPlayObj<MaskableGraphic>(false, this._deviceTransparentSelect, this._showDeviceUnSelect);
         DisPlayObj<MaskableGraphic>(true, this._showPipelineSelect, this._showLogisticsUnSelect);
