@@ -76,7 +76,6 @@ public class TypicalAccidentOperationSceneComponent : SceneComponent
     private void ShowFrame()
     {
         if (isShowFrame) return;
-        isShowFrame = true;
 
         var _OperationModel = ListenerFrameComponent.Instance.modelSelect.GetOperationModel();
         switch (_OperationModel)
@@ -101,6 +100,7 @@ public class TypicalAccidentOperationSceneComponent : SceneComponent
             case OperationModel.None:
                 return;
         }
+        isShowFrame = true;
 
     }
 
