@@ -143,34 +143,19 @@ namespace Player
                 return refusal;
             }
             var button = interactable.GetComponent<PressableButtonHoloLens2>();
-            var press = Receiver<InteractableOnPressReceiver>(interactable);
-            if (button == null && press == null)
+            if (button == null)
             {
                 return PathOf(interactable.gameObject) + " is not a button (touch or click it)";
             }
             SetFocus(interactable, true);
-            if (button != null)
-            {
-                button.IsTouching = true;
-                button.ButtonPressed.Invoke();
-            }
-            else
-            {
-                press.OnPress.Invoke();
-            }
+            button.IsTouching = true;
+            button.ButtonPressed.Invoke();
             if (seconds > 0)
             {
                 PlayerLoop.Advance(seconds);
             }
-            if (button != null)
-            {
-                button.ButtonReleased.Invoke();
-                button.IsTouching = false;
-            }
-            else
-            {
-                press.OnRelease.Invoke();
-            }
+            button.ButtonReleased.Invoke();
+            button.IsTouching = false;
             SetFocus(interactable, false);
             return Settle(SettleSeconds);
         }
