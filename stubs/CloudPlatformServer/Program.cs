@@ -1,6 +1,6 @@
 // Stand-in for the cloud experiment-records server that CloudPlatform posts to: runs Server on the port given.
 using System;
-using System.Threading;
+using System.Threading.Tasks;
 
 namespace CloudPlatformServer
 {
@@ -15,20 +15,7 @@ namespace CloudPlatformServer
             using (Server server = Server.Start(port))
             {
                 Console.WriteLine("Cloud platform stand-in listening on " + server.Url);
-                ManualResetEvent done = new ManualResetEvent(false);
-                Console.CancelKeyPress += (sender, e) =>
-                {
-                    e.Cancel = true;
-                    done.Set();
-                };
-                Thread reader = new Thread(() =>
-                {
-                    Console.ReadLine();
-                    done.Set();
-                });
-                reader.IsBackground = true;
-                reader.Start();
-                done.WaitOne();
+                Task.WaitAny(Task.Run(Console.ReadLine), server.WaitForShutdown());
             }
         }
     }
