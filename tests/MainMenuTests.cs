@@ -35,6 +35,9 @@ public class MainMenuTests
 
         hand.Do("poke MainMenu/Exit", "poke ModelSelect/Offline");
         Assert.False(TestScene.Get<Interactable>("jlsx_kg26_2").enabled);
+
+        hand.Do("call AddEventSceneComponent.Revert", "poke MainMenu/Exit", "poke ModelSelect/Offline");
+        Assert.True(TestScene.Get<Interactable>("jlsx_kg26_2").enabled);
     }
 
     [Fact]

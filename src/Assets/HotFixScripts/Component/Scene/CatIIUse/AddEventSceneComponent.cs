@@ -131,6 +131,7 @@ public class AddEventSceneComponent : SceneComponent
     {
         GetEntity<EntityItem>("jlsx_kg26_2").transform.localEulerAngles = new Vector3(0, 180, 0);
         DisplayEntity(false, "yct", "mhq");
+        isFinished = false;
         Event1Remove();
         Event2Remove();
         Event3Remove();
