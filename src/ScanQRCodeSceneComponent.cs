@@ -35,7 +35,8 @@ public class ScanQRCodeSceneComponent : SceneComponent
         var qrCodesManager = FindObjectOfType<QRCodesManager>();
         if (qrCodesManager == null)
         {
-            var qR = Instantiate(gameObject, GameObject.Find("MixedRealitySceneContent").transform);
+            var qR = new GameObject("QRCodesManager");
+            qR.transform.SetParent(GameObject.Find("MixedRealitySceneContent").transform, false);
             qrCodesManager = qR.AddComponent<QRCodesManager>();
         }
         qrCodesManager.gameObject.AddComponent<QRCodesVisualizer>();

@@ -1,6 +1,7 @@
 using System.IO;
 using Microsoft.MixedReality.Toolkit.UI;
 using Player;
+using QRTracking;
 using UnityEngine;
 using VallezaFramework;
 using Xunit;
@@ -76,6 +77,19 @@ public class ModeTests
         hand.Do("poke ModelSelect/InKind");
         Assert.True(TestScene.Shown("ScanQRCodeTips"));
         Assert.Null(Hand.Find("QRCode(Clone)"));
+    }
+
+    [Fact]
+    public void WithoutAQRManagerTheComponentAddsABareOne()
+    {
+        TestScene.Start();
+        Object.FindObjectOfType<QRCodesManager>().gameObject.SetActive(false);
+        new GameObject("MixedRealitySceneContent");
+        ScanQRCodeSceneComponent scan = Object.FindObjectOfType<ScanQRCodeSceneComponent>();
+        scan.QRManagerInit(scan.quCodePre, 0);
+
+        Assert.Single(Hand.AllObjects(), go => go.GetComponent<ScanQRCodeSceneComponent>() != null);
+        Assert.NotNull(Hand.Find("MixedRealitySceneContent/QRCodesManager").GetComponent<QRCodesVisualizer>());
     }
 
     [Fact]
