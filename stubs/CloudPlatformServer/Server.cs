@@ -6,7 +6,7 @@
 //   /step with an unknown or missing recordid -> {"code":404,"msg":"record not found"}
 //   a body that is not a JSON object -> {"code":400,"msg":"bad json"}
 //   any other path -> {"code":404,"msg":"unknown path"}
-// Parameters come from the query string (raw, as CloudPlatform does not URL-encode them) and/or a JSON object body.
+// Parameters come from the URL-encoded query string and/or a JSON object body.
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -82,7 +82,7 @@ public class CloudPlatform
             {
                 requestStr = DataFrameComponent.String_BuilderString(requestStr, "&");
             }
-            requestStr = DataFrameComponent.String_BuilderString(requestStr, item.Key, "=", item.Value);
+            requestStr = DataFrameComponent.String_BuilderString(requestStr, item.Key, "=", Uri.EscapeDataString(item.Value));
         }
         return Regex.Unescape(requestStr);
     }
