@@ -33,8 +33,8 @@ public void OnSave()
 
     public void OnLoad()
     {
-       var t = FileOperationComponent.GetTextToLoad(RuntimeGlobal.GetDeviceStoragePath(),viewType+".json");
-       normalRunDeviceData = JsonUtility.FromJson<NormalRunDeviceData>(t);
+       var json = FileOperationComponent.GetTextToLoad(RuntimeGlobal.GetDeviceStoragePath(),viewType+".json");
+       normalRunDeviceData = JsonUtility.FromJson<NormalRunDeviceData>(json);
     }
 
     public override void Init()

@@ -7,7 +7,7 @@ using Microsoft.MixedReality.Toolkit.UI;
 public class EnvMoveSceneComponent : SceneComponent
 {
     private Transform env;
-    private Vector3 scaneQrCodePos;
+    private Vector3 scanQrCodePos;
     //设置环境位置
     public EnvMoveData envMoveData = new EnvMoveData();
     /// <summary>
@@ -244,7 +244,7 @@ public class EnvMoveSceneComponent : SceneComponent
     [AddListenerEvent]
     private void SetScanQrCodePos(Vector3 pos)
     {
-        scaneQrCodePos = pos;
+        scanQrCodePos = pos;
         ChangeEnvPos(true);
     }
 
@@ -721,7 +721,7 @@ public class EnvMoveSceneComponent : SceneComponent
         {
             env.position = new Vector3(envMoveData.posx / 10000f,
                 envMoveData.posy / 10000f, envMoveData.posz / 10000f)
-                + scaneQrCodePos;
+                + scanQrCodePos;
         }
         else
         {

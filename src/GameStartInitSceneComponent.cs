@@ -14,15 +14,15 @@ public class GameStartInitSceneComponent : SceneComponent
 
     private IEnumerable<string> GetViewListOfBaseWindow()
     {
-        var t = typeof(BaseWindow).Assembly.GetTypes();
+        var types = typeof(BaseWindow).Assembly.GetTypes();
         var viewTypeList = new List<string>();
-        foreach (var VARIABLE in t)
+        foreach (var type in types)
         {
-            if (VARIABLE.BaseType == typeof(BaseWindow) && VARIABLE != typeof(BaseWindow)
-               && VARIABLE != typeof(BaseWindowGenerateScripts) && VARIABLE != typeof(BaseWindowGenerateScripts)
-               && VARIABLE != typeof(BaseWindowTemplate) && VARIABLE != typeof(ChildBaseWindow) && VARIABLE !=
+            if (type.BaseType == typeof(BaseWindow) && type != typeof(BaseWindow)
+               && type != typeof(BaseWindowGenerateScripts)
+               && type != typeof(BaseWindowTemplate) && type != typeof(ChildBaseWindow) && type !=
                typeof(SingletonBaseWindow<>))
-                viewTypeList.Add(VARIABLE.Name);
+                viewTypeList.Add(type.Name);
         }
 
         return viewTypeList;

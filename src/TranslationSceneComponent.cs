@@ -7,19 +7,19 @@ public class TranslationSceneComponent : SceneComponent
     public string translationContent;
    public void Translation()
    {
-       List<int> tag = new List<int>();
+       List<int> wordStarts = new List<int>();
       for (int i = 0; i < content.Length; i++)
       {
           if (content[i] == ' ')
           {
-              tag.Add(i+1);
+              wordStarts.Add(i+1);
           }
       }
 
       translationContent = "";
       for (int i = 0; i < content.Length; i++)
       {
-          if (tag.Contains(i))
+          if (wordStarts.Contains(i))
           {
               translationContent += DataFrameComponent.String_FirstCharToUpper(content[i].ToString());
           }
