@@ -5,12 +5,11 @@ public class MRTKButtonListener
 {
     public static void AddListener(Interactable interactable, PressableButtonHoloLens2 pressableButtonHoloLens2 ,UnityAction OnEnter, UnityAction OnExit,UnityAction OnPressed = null, UnityAction OnRelease = null)
     {
-        bool tag = false;
+        bool wasInactive = false;
         if (interactable.gameObject.activeSelf == false)
         {
-            var active = true; 
-            tag = true; 
-            interactable.gameObject.SetActive(active);
+            wasInactive = true; 
+            interactable.gameObject.SetActive(true);
         }
 
         if (OnEnter != null)
@@ -49,22 +48,19 @@ public class MRTKButtonListener
             }
         }
         
-        if (tag)
+        if (wasInactive)
         {
-            var active = false;
-          
-            interactable.gameObject.SetActive(active);
+            interactable.gameObject.SetActive(false);
         }
     }
 
     public static void RemoveListener(Interactable interactable, PressableButtonHoloLens2 pressableButtonHoloLens2, UnityAction OnEnter,UnityAction OnExit,UnityAction OnPressed = null, UnityAction OnRelease = null)
     {
-        bool tag = false;
+        bool wasInactive = false;
         if (interactable.gameObject.activeSelf == false)
         {
-            var active = true; 
-            tag = true; 
-            interactable.gameObject.SetActive(active);
+            wasInactive = true; 
+            interactable.gameObject.SetActive(true);
         }
         if (OnEnter != null)
         {
@@ -94,11 +90,9 @@ public class MRTKButtonListener
                 pressableButtonHoloLens2.ButtonReleased.RemoveAllListeners();
             }
         }
-        if (tag)
+        if (wasInactive)
         {
-            var active = false;
-          
-            interactable.gameObject.SetActive(active);
+            interactable.gameObject.SetActive(false);
         }
     }
 }

@@ -62,12 +62,12 @@ public class ModelSelect : BaseWindow
 
         await UniTask.Delay(245);
         operationModel = OperationModel.Offline;
-        Transform deviceOperationTransform= ((DeviceOperation)ViewFrameComponent.Instance.GetView(typeof(DeviceOperation))).transform;
+        Transform deviceOperationTransform= ViewFrameComponent.Instance.GetView(typeof(DeviceOperation)).transform;
         deviceOperationTransform.SetParent(GetEntity<Transform>("EnvOperationCanvas"));
         deviceOperationTransform.localPosition = Vector3.zero;
-        Transform accidentTrasform= ((TypicalAccidentOperation)ViewFrameComponent.Instance.GetView(typeof(TypicalAccidentOperation))).transform;
-        accidentTrasform.SetParent(GetEntity<Transform>("TypicalAccidentOperationCanvas"));
-        accidentTrasform.localPosition = Vector3.zero;
+        Transform accidentTransform= ViewFrameComponent.Instance.GetView(typeof(TypicalAccidentOperation)).transform;
+        accidentTransform.SetParent(GetEntity<Transform>("TypicalAccidentOperationCanvas"));
+        accidentTransform.localPosition = Vector3.zero;
         HideThisView();
         ShowView(typeof(MainMenu));
 
@@ -105,12 +105,12 @@ public class ModelSelect : BaseWindow
         await UniTask.Delay(245);
         operationModel = OperationModel.InKind;
         
-        Transform deviceOperationTransform = ((DeviceOperation)ViewFrameComponent.Instance.GetView(typeof(DeviceOperation))).transform;
+        Transform deviceOperationTransform = ViewFrameComponent.Instance.GetView(typeof(DeviceOperation)).transform;
         deviceOperationTransform.SetParent(GetEntity<Transform>("EnvOperationCanvas"));
         deviceOperationTransform.localPosition = Vector3.zero;
-        Transform accidentTrasform = ((TypicalAccidentOperation)ViewFrameComponent.Instance.GetView(typeof(TypicalAccidentOperation))).transform;
-        accidentTrasform.SetParent(GetEntity<Transform>("TypicalAccidentOperationCanvas"));
-        accidentTrasform.localPosition = Vector3.zero;
+        Transform accidentTransform = ViewFrameComponent.Instance.GetView(typeof(TypicalAccidentOperation)).transform;
+        accidentTransform.SetParent(GetEntity<Transform>("TypicalAccidentOperationCanvas"));
+        accidentTransform.localPosition = Vector3.zero;
 
         ListenerFrameComponent.Instance.envMoveSceneComponent.SetEnvMoveData();
 
