@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 5-6: the main menu's valve sequence, the live tooltip values, the device tooltips.
+/// The main menu's valve sequence, the live tooltip values, the device tooltips.
 /// </summary>
 public class MainMenuTests
 {

@@ -7,7 +7,7 @@ using VallezaFramework;
 using Xunit;
 
 /// <summary>
-/// Jobs 1-4: start, offline, in kind on a QR code, leaving the program.
+/// Start, offline, in kind on a QR code, leaving the program.
 /// </summary>
 public class ModeTests
 {

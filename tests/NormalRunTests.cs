@@ -6,7 +6,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 7-8: NormalRun -> the atmospheric / vacuum operation with DeviceOperation, per mode, the return; save/load.
+/// NormalRun -> the atmospheric / vacuum operation with DeviceOperation, per mode, the return; save/load.
 /// </summary>
 public class NormalRunTests
 {

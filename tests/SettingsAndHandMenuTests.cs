@@ -6,7 +6,7 @@ using VallezaFramework;
 using Xunit;
 
 /// <summary>
-/// Jobs 10-12: the help pages, the hand menu that moves the unit, outline widths, particle scaling, translation.
+/// The help pages, the hand menu that moves the unit, outline widths, particle scaling, translation.
 /// </summary>
 public class SettingsAndHandMenuTests
 {

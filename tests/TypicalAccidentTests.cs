@@ -8,12 +8,12 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Job 9: the four typical accidents, their steps in order, the repair by touching, the modes, the revert on return.
+/// The four typical accidents, their steps in order, the repair by touching, the modes, the revert on return.
 /// </summary>
 public class TypicalAccidentTests
 {
     private const string Red = "RGBA(1.000, 0.000, 0.000, 1.000)";
-    private const string Origin = "RGBA(0.608, 0.420, 0.055, 1.000)";
+    private static readonly string Origin = SceneBuilder.DdtColor.ToString();
 
     [Fact]
     public void LiquidFloodingIsRepairedByItsFourValvesAndReturnRevertsIt()
