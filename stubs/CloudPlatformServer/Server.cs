@@ -1,4 +1,4 @@
-// Stand-in for the cloud experiment-records server that CloudPlatform (src/Assets/HotFixScripts/Logger/CloudPlatform.cs) posts to.
+// Stand-in for the cloud experiment-records server that CloudPlatform (src/CloudPlatform.cs) posts to.
 //
 // An ASP.NET Core minimal-API app. Replies (always HTTP 200 with a JSON body, as CloudPlatform reads downloadHandler.text):
 //   /start  -> {"code":0,"recordid":"1"}
