@@ -129,6 +129,7 @@ public class AddEventSceneComponent : SceneComponent
     [AddListenerEvent]
     private void Revert()
     {
+        GetEntity<EntityItem>("jlsx_kg26_2").transform.DOKill();
         GetEntity<EntityItem>("jlsx_kg26_2").transform.localEulerAngles = new Vector3(0, 180, 0);
         DisplayEntity(false, "yct", "mhq");
         isFinished = false;

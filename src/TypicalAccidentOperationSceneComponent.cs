@@ -533,6 +533,9 @@ public class TypicalAccidentOperationSceneComponent : SceneComponent
         isAbnormalPhenomenon = false;
         accident1Gate1 = false;
         accident1Gate2 = false;
+        GetEntity<Transform>("jlsx_kg49_2").DOKill();
+        GetEntity<Transform>("jlsx_kg48_2").DOKill();
+        GetEntity<Transform>("jlsx_kg42_2").DOKill();
         GetEntity<Transform>("jlsx_kg49_2").localEulerAngles = new Vector3(90, 0, 0);
         GetEntity<Transform>("jlsx_kg48_2").localEulerAngles = new Vector3(90, 0, 0);
         GetEntity<Transform>("liushui-1").localScale = Vector3.one;
@@ -700,6 +703,7 @@ public class TypicalAccidentOperationSceneComponent : SceneComponent
     private void Accident2Revert()
     {
         isAbnormalPhenomenon = false;
+        GetEntity<EntityItem>("jlsx_kg55_2").transform.DOKill();
         GetEntity<EntityItem>("jlsx_kg55_2").transform.localEulerAngles = new Vector3(90, 0, -180);
         GetEntity<MeshRenderer>("zz1  (25)").material = shui2Origin;
         GetEntity<MeshRenderer>("ww1  (19)").material = shui2Origin;
@@ -719,6 +723,8 @@ public class TypicalAccidentOperationSceneComponent : SceneComponent
         EntityReleaseProcess("异常2");
         Accident2ButtonRemove();
         Accident2ButtonRemove2();
+        GetEntity<MeshRenderer>("ddt1").materials[0].DOKill();
+        GetEntity<MeshRenderer>("ddt2").materials[0].DOKill();
         GetEntity<MeshRenderer>("ddt1").materials[0].color = accident2OriginColor;
         GetEntity<MeshRenderer>("ddt2").materials[0].color = accident2OriginColor;
         HideAbnormalPhenomenonEffect();
@@ -818,6 +824,8 @@ public class TypicalAccidentOperationSceneComponent : SceneComponent
     {
         isAbnormalPhenomenon = false;
         accident3IsFirst = true;
+        GetEntity<MeshRenderer>("ddt3").materials[0].DOKill();
+        GetEntity<MeshRenderer>("ddt4").materials[0].DOKill();
         GetEntity<MeshRenderer>("ddt3").materials[0].color = accident2OriginColor;
         GetEntity<MeshRenderer>("ddt4").materials[0].color = accident2OriginColor;
         EntityReleaseProcess("Accident3");
@@ -916,6 +924,8 @@ public class TypicalAccidentOperationSceneComponent : SceneComponent
     {
         isAbnormalPhenomenon = false;
         Accident4ButtonRemove();
+        GetEntity<MeshRenderer>("ddt3").materials[0].DOKill();
+        GetEntity<MeshRenderer>("ddt4").materials[0].DOKill();
         GetEntity<MeshRenderer>("ddt3").materials[0].color = accident2OriginColor;
         GetEntity<MeshRenderer>("ddt4").materials[0].color = accident2OriginColor;
         SwitchDefaultMaterial();

@@ -14,7 +14,7 @@ namespace DG.Tweening
             {
                 change = new Vector3(ShortestTurn(change.x), ShortestTurn(change.y), ShortestTurn(change.z));
             }
-            Tweener tweener = new Tweener(duration, share =>
+            Tweener tweener = new Tweener(target, duration, share =>
             {
                 target.localEulerAngles = share >= 1f
                     ? endValue
@@ -28,7 +28,7 @@ namespace DG.Tweening
         public static Tweener DOColor(this Material target, Color endValue, float duration)
         {
             Color start = target.color;
-            Tweener tweener = new Tweener(duration, share =>
+            Tweener tweener = new Tweener(target, duration, share =>
             {
                 target.color = share >= 1f
                     ? endValue
@@ -37,6 +37,18 @@ namespace DG.Tweening
             });
             TweenManager.Add(tweener);
             return tweener;
+        }
+
+        /// <summary>Stops the target's running tweens where they are, without calling OnComplete.</summary>
+        public static int DOKill(this Component target)
+        {
+            return TweenManager.Kill(target);
+        }
+
+        /// <summary>Stops the material's running tweens where they are, without calling OnComplete.</summary>
+        public static int DOKill(this Material target)
+        {
+            return TweenManager.Kill(target);
         }
 
         private static float ShortestTurn(float degrees)

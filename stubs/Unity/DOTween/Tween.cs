@@ -8,6 +8,7 @@ namespace DG.Tweening
     /// <summary>A change over time, moved on each frame by the player loop (linear, no easing).</summary>
     public abstract class Tween
     {
+        internal object target;
         internal double startTime;
         internal float duration;
         internal TweenCallback onComplete;
@@ -20,8 +21,9 @@ namespace DG.Tweening
     {
         private readonly Action<float> apply;
 
-        internal Tweener(float duration, Action<float> apply)
+        internal Tweener(object target, float duration, Action<float> apply)
         {
+            this.target = target;
             this.duration = duration;
             this.apply = apply;
         }

@@ -33,6 +33,11 @@ namespace DG.Tweening
             }
         }
 
+        public static int Kill(object target)
+        {
+            return running.RemoveAll(tween => tween.target == target);
+        }
+
         public static void Clear()
         {
             running.Clear();
