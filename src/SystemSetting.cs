@@ -88,7 +88,7 @@ public class SystemSetting : BaseWindow
         }
         ListenerFrameComponent.Instance.buttonAudioSceneComponent.PlayButtonUnpressAudio();
         await UniTask.Delay(TimeSpan.FromMilliseconds(245));
-        operationIndex--;
+        operationIndex = Math.Max(operationIndex - 1, 0);
         if (operationIndex == 0)
         {
             DisPlayObj(false, _introduce2, _introduce3);
@@ -124,12 +124,12 @@ public class SystemSetting : BaseWindow
         }
         ListenerFrameComponent.Instance.buttonAudioSceneComponent.PlayButtonUnpressAudio();
         await UniTask.Delay(TimeSpan.FromMilliseconds(245));
-        operationIndex++;
+        operationIndex = Math.Min(operationIndex + 1, 2);
         if (operationIndex == 1)
         {
             DisPlayObj(false, _introduce1, _introduce3);
             DisPlayObj(true, _introduce2);
-            DisPlayObj(true, _leftArrowNoSelect.gameObject, _leftArrowSelect.gameObject, _leftArrowInteractable.gameObject);
+            DisPlayObj(true, _leftArrowNoSelect.gameObject, _leftArrowInteractable.gameObject);
         }
         else if (operationIndex == 2)
         {
