@@ -11,7 +11,7 @@ public class CloudPlatform
 {
     public static async UniTask<string> SendRequest(string url, string requestJsonData)
     {
-        UnityWebRequest webRequest = new UnityWebRequest();
+        using UnityWebRequest webRequest = new UnityWebRequest();
         webRequest.SetRequestHeader("Content-Type", "application/json;charset=utf-8");
         webRequest.uploadHandler = new UploadHandlerRaw(Encoding.UTF8.GetBytes(requestJsonData));
         webRequest.method = UnityWebRequest.kHttpVerbPOST;
@@ -24,7 +24,7 @@ public class CloudPlatform
 
     public static async UniTask<string> SendRequest(string url, Dictionary<string, string> requestData)
     {
-        UnityWebRequest webRequest = new UnityWebRequest();
+        using UnityWebRequest webRequest = new UnityWebRequest();
         webRequest.SetRequestHeader("Content-Type", "application/json;charset=utf-8");
         webRequest.method = UnityWebRequest.kHttpVerbPOST;
         webRequest.url = url + DictionaryToString(requestData);

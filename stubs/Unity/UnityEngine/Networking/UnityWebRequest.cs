@@ -1,5 +1,6 @@
 // Stand-in for Unity's UnityEngine.Networking web request classes (engine stand-in, not the real engine):
 // the request really goes out, through HttpClient.
+using System;
 using System.Collections.Generic;
 using System.Net.Http;
 using System.Text;
@@ -8,7 +9,7 @@ using System.Threading.Tasks;
 namespace UnityEngine.Networking
 {
     /// <summary>An HTTP request: method, url, headers, an optional body; the answer's body goes to downloadHandler.</summary>
-    public class UnityWebRequest
+    public class UnityWebRequest : IDisposable
     {
         public const string kHttpVerbPOST = "POST";
 
@@ -54,6 +55,11 @@ namespace UnityEngine.Networking
             {
                 downloadHandler.data = body;
             }
+        }
+
+        /// <summary>The stand-in holds no native buffers: nothing to release.</summary>
+        public void Dispose()
+        {
         }
     }
 
