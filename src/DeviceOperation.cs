@@ -557,6 +557,10 @@ public class DeviceOperation : BaseWindow
             this.OnShowFrameEnter, this.OnShowFrameExit, this.OnShowFramePressed, this.OnShowFrameRelease);
         MRTKButtonListener.RemoveListener(this._hideFrameInteractable, this._hideFramePressableButtonHoloLens2,
             this.OnHideFrameEnter, this.OnHideFrameExit, this.OnHideFramePressed, this.OnHideFrameRelease);
+        MRTKButtonListener.RemoveListener(this._showFrame2Interactable, this._showFrame2PressableButtonHoloLens2,
+            this.OnShowFrame2Enter, this.OnShowFrame2Exit, this.OnShowFrame2Pressed, this.OnShowFrame2Release);
+        MRTKButtonListener.RemoveListener(this._hideFrame2Interactable, this._hideFrame2PressableButtonHoloLens2,
+            this.OnHideFrame2Enter, this.OnHideFrame2Exit, this.OnHideFrame2Pressed, this.OnHideFrame2Release);
 
         MRTKButtonListener.RemoveListener(this._showDeviceInteractable, this._showDevicePressableButtonHoloLens2,
             this.OnShowDeviceEnter, this.OnShowDeviceExit, this.OnShowDevicePressed, this.OnShowDeviceRelease);
